@@ -1,0 +1,124 @@
+// The start: does Unity's part and no more. It builds each scene in code (Scenes), loads the first one, then reads
+// commands from standard input, one a line, and does what Unity or Android would do; the game's log is printed.
+using System;
+using System.Globalization;
+using AudienceNetwork;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public static void Main()
+	{
+		Commands.Start();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+			Commands.Run(line);
+	}
+}
+
+public static class Commands
+{
+	public static void Start()
+	{
+		Scenes.Register();
+		Application.LoadLevel("StartInterstitialIntro");
+		Engine.Flush();
+	}
+
+	public static void Run(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#"))
+			return;
+		Console.WriteLine("> " + line);
+		string[] words = line.Split(' ', 2);
+		string rest = words.Length > 1 ? words[1].Trim() : "";
+		string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		switch (words[0])
+		{
+			case "load":
+				Application.LoadLevel(rest);
+				break;
+			case "send":
+				string[] parts = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+				Send(parts[0], parts[1], parts.Length > 2 ? parts[2] : null);
+				break;
+			case "frame":
+				if (rest.Length == 0)
+					Engine.Step();
+				else
+					Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+				break;
+			case "mouse":
+				Engine.Mouse(args[0], float.Parse(args[1], CultureInfo.InvariantCulture), float.Parse(args[2], CultureInfo.InvariantCulture));
+				break;
+			case "pause":
+			case "resume":
+				Engine.Broadcast("OnApplicationPause", words[0] == "pause");
+				break;
+			case "fill":
+				NativeAd.Fill = rest == "none" ? null : rest;
+				break;
+			case "show":
+				if (rest.Length > 0)
+					Show(GameObject.Find(rest), 0);
+				else
+					foreach (GameObject root in Engine.Roots)
+						Show(root, 0);
+				break;
+			default:
+				Console.WriteLine("Unknown command: " + words[0]);
+				break;
+		}
+		Engine.Flush();
+	}
+
+	// SendMessage, as a button's OnClick or Android's UnitySendMessage; the argument is converted to the parameter's type.
+	static void Send(string target, string method, string argument)
+	{
+		GameObject go = GameObject.Find(target);
+		if (go == null)
+		{
+			Console.WriteLine("No active object " + target);
+			return;
+		}
+		Type type = Engine.ParameterType(go, method);
+		object value = argument;
+		if (type == typeof(int))
+			value = int.Parse(argument);
+		else if (type == typeof(float))
+			value = float.Parse(argument, CultureInfo.InvariantCulture);
+		else if (type == typeof(bool))
+			value = bool.Parse(argument);
+		else if (type == typeof(GameObject))
+			value = GameObject.Find(argument);
+		go.SendMessage(method, value);
+	}
+
+	// The renderer stand-in: the active hierarchy with each image's sprite and each text's text.
+	static void Show(GameObject go, int depth)
+	{
+		if (go == null || !go.activeSelf)
+			return;
+		string line = new string(' ', depth * 2) + go.name;
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			if (c is Image image)
+				line += image.enabled ? " [" + (image.sprite == null ? "none" : image.sprite.name) + "]" : " [hidden]";
+			else if (c is Text text)
+				line += " \"" + text.text + "\"";
+			else if (c is Animator animator && animator.playing != null)
+				line += " <" + animator.playing + ">";
+			else if (c is ParticleSystem particles && particles.isPlaying)
+				line += " (particles)";
+			else if (c is Button button && !button.interactable)
+				line += " (not interactable)";
+			else if (c is AdvancedMobilePaint.AdvancedMobilePaint paint)
+				line += " painted: " + paint.paintedPixels;
+		}
+		Console.WriteLine(line);
+		foreach (Transform child in go.transform)
+			Show(child.gameObject, depth + 1);
+	}
+}
