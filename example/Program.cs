@@ -10,6 +10,7 @@ public static class Program
 {
 	public static void Main()
 	{
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("Scene: " + scene.name);
 		Commands.Start();
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -24,6 +25,7 @@ public static class Commands
 		Scenes.Register();
 		Application.LoadLevel("StartInterstitialIntro");
 		Engine.Flush();
+		Engine.Step();
 	}
 
 	public static void Run(string line)
@@ -38,7 +40,10 @@ public static class Commands
 		switch (words[0])
 		{
 			case "load":
+				// No input reaches a scene before its first frame.
 				Application.LoadLevel(rest);
+				Engine.Flush();
+				Engine.Step();
 				break;
 			case "send":
 				string[] parts = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -78,6 +83,11 @@ public static class Commands
 	static void Send(string target, string method, string argument)
 	{
 		GameObject go = GameObject.Find(target);
+		if (method == "InAppBought")
+		{
+			Console.WriteLine("The store stand-in answers no purchase.");
+			return;
+		}
 		if (go == null)
 		{
 			Console.WriteLine("No active object " + target);

@@ -104,6 +104,7 @@ public static partial class Scenes
 		adContent.SetActive(false);
 		Image("Placeholder", adObject.transform, 0, 0, 620, 260, "UI/AdPlaceholder");
 		ad.placementID = "FINAL_SCREEN_NATIVE_AD";
+		ad.dualAdURL = MarketURL;
 	}
 
 	static List<CategoryIndex> Mappings(params string[] categories)

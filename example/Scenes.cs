@@ -7,6 +7,8 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+	const string MarketURL = "https://play.google.com/store/apps/details?id=com.example.game";
+
 	public static void Register()
 	{
 		Engine.RegisterScene("StartInterstitialIntro", StartInterstitialIntro);
@@ -190,6 +192,7 @@ public static partial class Scenes
 		ad.bottomBorder = UI("BottomBorder", viewport.transform, 0, -501, 1, 1).transform;
 		ad.vertical = true;
 		ad.placementID = "ITEM_LIST_NATIVE_AD";
+		ad.dualAdURL = MarketURL;
 		adObject.SetActive(false);
 		content.GetComponent<ItemSelectScrollCustomLayout>().nativeAd = ad;
 

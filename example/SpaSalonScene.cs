@@ -70,7 +70,7 @@ public static partial class Scenes
 		towel.GetComponent<TowelController>().targetObject = body;
 		Tool(towel, towel, 1, "OnSelected", "OnDeselected", null);
 
-		GameObject tweezers = Image("Tweezers", container1.transform, 0, 0, 120, 180, "SpaSalon/Tweezers", typeof(BoxCollider), typeof(ToolController), typeof(Animator), typeof(ParticleSystem), typeof(TweezersController)).gameObject;
+		GameObject tweezers = Image("Tweezers", container1.transform, 0, 0, 150, 180, "SpaSalon/Tweezers", typeof(BoxCollider), typeof(ToolController), typeof(Animator), typeof(ParticleSystem), typeof(TweezersController)).gameObject;
 		TweezersController tweezersController = tweezers.GetComponent<TweezersController>();
 		tweezersController.targets = new List<GameObject> { browZone1, browZone2 };
 		tweezersController.toolAnimator = tweezers.GetComponent<Animator>();

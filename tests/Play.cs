@@ -13,7 +13,11 @@ public class Play
 	{
 		ZenvirixAndroidInApps.STATUS_REMOVEADS = ZenvirixAndroidInApps.STATUS_UNLOCKALL = ZenvirixAndroidInApps.STATUS_SPECIAL = false;
 		ZenvirixAndroidInApps.canBuyInApp = false;
+		ZenvirixAndroidInApps.PRICE_REMOVEADS = "$ 1.99";
+		ZenvirixAndroidInApps.PRICE_UNLOCKALL = "$ 2.99";
+		ZenvirixAndroidInApps.PRICE_SPECIAL = "$ 3.99";
 		ZenvirixCMS.START_INTERSTITIAL_ID = 4;
+		ZenvirixCMS.bannerVisible = false;
 		FakeLoading.showFakeLoading = false;
 		NativeAd.Fill = null;
 		Engine.Reset();
@@ -35,8 +39,27 @@ public class Play
 		return printed;
 	}
 
-	// What `show` prints of an object.
-	public string Show(string name) { return Run("show " + name); }
+	// What `show` prints of an object, without the command's echo.
+	public string Show(string name)
+	{
+		string printed = Run("show " + name);
+		return printed.Substring(printed.IndexOf('\n') + 1);
+	}
+
+	// The store's answer to a purchase: a test's own call, never the example's.
+	public string Bought(string message)
+	{
+		return Capture(() =>
+		{
+			GameObject.Find("ZenvirixAndroidInApps").SendMessage("InAppBought", message);
+			Engine.Flush();
+		});
+	}
+
+	// The item buttons of the open list.
+	public static Transform Items() { return GameObject.Find("Content").transform; }
+
+	public static bool Locked(int item) { return Items().GetChild(item).GetComponent<ItemController>().lockIcon.activeSelf; }
 
 	public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 

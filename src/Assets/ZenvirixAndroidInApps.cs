@@ -102,6 +102,8 @@ public class ZenvirixAndroidInApps : MonoBehaviour
 
 				if (Application.loadedLevelName == "DressUp") {
 						GameObject.Find ("DressUpSalonController").GetComponent<DressUpSalonConroller> ().OnUnlockItemsBought ();
+				}else if (Application.loadedLevelName == "FacePaintSalon") {
+						GameObject.Find ("FacePaintSalon").GetComponent<FacePaintSalonController> ().OnUnlockItemsBought ();
 				}
 
 				break;	
@@ -111,6 +113,8 @@ public class ZenvirixAndroidInApps : MonoBehaviour
 
 				if (Application.loadedLevelName == "DressUp") {
 						GameObject.Find ("DressUpSalonController").GetComponent<DressUpSalonConroller> ().OnUnlockItemsBought ();
+				}else if (Application.loadedLevelName == "FacePaintSalon") {
+						GameObject.Find ("FacePaintSalon").GetComponent<FacePaintSalonController> ().OnUnlockItemsBought ();
 				}
 
 				ZenvirixCMS.Instance.RemoveAds ();

@@ -110,6 +110,9 @@ public class DressUpSalonConroller : MonoBehaviour
     public void Reset()
     {
         SoundManager.Instance.PlaySound("button");
+        group2.SetActive(false);
+        group1.SetActive(true);
+        currentGroupHolder = 0;
         SetGroup(0);
         GlobalVariables.Instance.ResetGirlSettings();
         GlobalVariables.Instance.dress = usedDress;

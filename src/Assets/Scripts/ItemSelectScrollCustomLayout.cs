@@ -16,7 +16,7 @@ public class ItemSelectScrollCustomLayout : MonoBehaviour
 	//
 	// Lays the items out in rows from the top and shows the native ad over its rows.
 	//
-	void LateUpdate()
+	void Update()
 	{
 		int rows = (transform.childCount + columns - 1) / columns;
 		GetComponent<RectTransform>().sizeDelta = new Vector2(GetComponent<RectTransform>().sizeDelta.x, rows * cellSize);
