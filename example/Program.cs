@@ -37,7 +37,20 @@ public static class Commands
 		string[] words = line.Split(' ', 2);
 		string rest = words.Length > 1 ? words[1].Trim() : "";
 		string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		switch (words[0])
+		try
+		{
+			Run(words[0], rest, args);
+		}
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentNullException)
+		{
+			Console.WriteLine("Cannot read: " + line);
+		}
+		Engine.Flush();
+	}
+
+	static void Run(string command, string rest, string[] args)
+	{
+		switch (command)
 		{
 			case "load":
 				// No input reaches a scene before its first frame.
@@ -60,23 +73,24 @@ public static class Commands
 				break;
 			case "pause":
 			case "resume":
-				Engine.Broadcast("OnApplicationPause", words[0] == "pause");
+				Engine.Broadcast("OnApplicationPause", command == "pause");
 				break;
 			case "fill":
 				NativeAd.Fill = rest == "none" ? null : rest;
 				break;
 			case "show":
-				if (rest.Length > 0)
+				if (rest.Length > 0 && GameObject.Find(rest) == null)
+					Console.WriteLine("No active object " + rest);
+				else if (rest.Length > 0)
 					Show(GameObject.Find(rest), 0);
 				else
 					foreach (GameObject root in Engine.Roots)
 						Show(root, 0);
 				break;
 			default:
-				Console.WriteLine("Unknown command: " + words[0]);
+				Console.WriteLine("Unknown command: " + command);
 				break;
 		}
-		Engine.Flush();
 	}
 
 	// SendMessage, as a button's OnClick or Android's UnitySendMessage; the argument is converted to the parameter's type.

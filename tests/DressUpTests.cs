@@ -58,7 +58,7 @@ public class DressUpTests
 		Assert.Contains("Dress [PinkDress]", girl);
 		Assert.Equal("Hair#CurlyFront#0#", GlobalVariables.Instance.frontHair);
 		Assert.Equal("Hair#CurlyBack#0#", GlobalVariables.Instance.backHair);
-		Assert.Equal("", play.Show("ItemsList"));
+		Assert.Null(GameObject.Find("ItemsList"));
 
 		play.Run(Choose(2, 0).Split('|'));
 		girl = play.Show("PrincessFinalDressUp");

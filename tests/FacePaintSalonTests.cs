@@ -19,7 +19,7 @@ public class FacePaintSalonTests
 		Assert.Contains("Icon [Rainbow]", play.Show("Group2"));
 		play.Run("send FacePaintSalon OpenNextGroupContainer");
 		Assert.Contains("Icon [Pearl]", play.Show("Group3"));
-		Assert.Equal("", play.Show("Group1"));
+		Assert.Null(GameObject.Find("Group1"));
 
 		play.Run("send FacePaintSalon OpenPreviousGroupContainer", "send FacePaintSalon OpenPreviousGroupContainer", "send FacePaintSalon OpenPreviousGroupContainer");
 		Assert.Contains("go back the the previous salon?", play.Show("GoToPreviousSalonDialog"));
@@ -59,7 +59,7 @@ public class FacePaintSalonTests
 		Assert.Contains("<MaskApplyTutorial>", play.Show("TutorialHolder"));
 
 		play.Run(Brush.Split('|'));
-		Assert.Equal("", play.Show("TutorialHolder"));
+		Assert.Null(GameObject.Find("TutorialHolder"));
 		int painted = Face().paintedPixels;
 		Assert.True(painted > 0);
 		byte[] pink = (byte[])Face().pixels.Clone();
@@ -71,7 +71,7 @@ public class FacePaintSalonTests
 
 		play.Run("send FacePaintSalon OpenGroup 0", "send FacePaintSalon OnItemClick -1");
 		Assert.Equal(0, Face().paintedPixels);
-		Assert.Equal("", play.Show("BrushHolder"));
+		Assert.Null(GameObject.Find("BrushHolder"));
 	}
 
 	[Fact]
@@ -84,7 +84,7 @@ public class FacePaintSalonTests
 		Assert.Contains("EarringLeft [Pearl]\n  EarringRight [Pearl]\n  Necklace [Pearls]", girl);
 		Assert.Equal("Earrings#Pearl#0", GlobalVariables.Instance.earrring);
 		Assert.Equal("Necklace#Pearls#0", GlobalVariables.Instance.necklace);
-		Assert.Equal("", play.Show("ItemsList"));
+		Assert.Null(GameObject.Find("ItemsList"));
 	}
 
 	[Fact]
@@ -134,7 +134,7 @@ public class FacePaintSalonTests
 		Assert.Contains("EarringLeft [Empty]", play.Show("Girl"));
 		Assert.Equal("", GlobalVariables.Instance.earrring);
 		Assert.StartsWith("Group1", play.Show("Group1"));
-		Assert.Equal("", play.Show("Group2"));
+		Assert.Null(GameObject.Find("Group2"));
 
 		play.Run("frame 2");
 		Assert.Contains("EyeClosedLeft [EyeClosed]", play.Show("Girl"));

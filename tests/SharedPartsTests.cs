@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class SharedPartsTests
@@ -42,16 +43,16 @@ public class SharedPartsTests
 	public void PopUpsHideTheNativeAdsAndClosingShowsThemAgain()
 	{
 		Play play = new Play("fill Cute Pets#Install", "load DressUp", "send DressUpSalonController HomeButtonClick");
-		Assert.Equal("", play.Show("NativeAd"));
+		Assert.Null(GameObject.Find("NativeAd"));
 
 		play.Run("send Canvas ClosePopUpMenu LeaveSceneDialog");
-		Assert.Equal("", play.Show("LeaveSceneDialog"));
+		Assert.Null(GameObject.Find("LeaveSceneDialog"));
 		Assert.Contains("Title \"Cute Pets\"", play.Show("NativeAd"));
 
 		play.Run("send DressUpSalonController HomeButtonClick");
 		ZenvirixAndroidInApps.STATUS_REMOVEADS = true;
 		play.Run("send Canvas ClosePopUpMenu LeaveSceneDialog");
-		Assert.Equal("", play.Show("NativeAd"));
+		Assert.Null(GameObject.Find("NativeAd"));
 	}
 
 	[Fact]

@@ -21,7 +21,7 @@ public class SpaSalonTests
 		Play play = new Play("load SpaSalon", "mouse down -1.45 -5.2", "mouse up -1.45 -5.2");
 		Assert.Contains("TanningCreamHint [CreamHint]", play.Show("TanningCreamHint"));
 		Assert.Contains("<TanningCreme>", play.Show("TutorialPointer"));
-		Assert.Equal("", play.Show("Bottle"));
+		Assert.Null(GameObject.Find("Bottle"));
 
 		play.Run("mouse down 1.8 1.8", "mouse move 1.9 1.9");
 		Assert.Equal(0, Painted());
@@ -30,13 +30,13 @@ public class SpaSalonTests
 		int painted = Painted();
 		Assert.True(painted > 0);
 		Assert.False(Spa().canBlink);
-		Assert.Equal("", play.Show("TanningCreamHint"));
+		Assert.Null(GameObject.Find("TanningCreamHint"));
 
 		play.Run("mouse up 0 -0.5", "mouse down 0 0", "mouse move 0.5 0.5");
 		Assert.Equal(painted, Painted());
 		Assert.True(Spa().canBlink);
 		Assert.Contains("Bottle [CreamBottle]", play.Show("Bottle"));
-		Assert.Equal("", play.Show("TutorialPointer"));
+		Assert.Null(GameObject.Find("TutorialPointer"));
 	}
 
 	[Fact]
@@ -112,8 +112,8 @@ public class SpaSalonTests
 	{
 		Play play = new Play("load SpaSalon", "mouse down -1.45 -5.2", "mouse up -1.45 -5.2", "send ToolsContainers SwapNextHolder");
 
-		Assert.Equal("", play.Show("TanningCreamHint"));
-		Assert.Equal("", play.Show("TutorialPointer"));
+		Assert.Null(GameObject.Find("TanningCreamHint"));
+		Assert.Null(GameObject.Find("TutorialPointer"));
 		Assert.Contains("Bottle [CreamBottle]", play.Show("Bottle"));
 	}
 
@@ -136,7 +136,7 @@ public class SpaSalonTests
 	{
 		Play play = new Play("load SpaSalon", "mouse down -1.45 -5.2", "mouse up -1.45 -5.2", "send ToolsContainers SwapPreviousHolder");
 
-		Assert.Equal("", play.Show("TutorialPointer"));
+		Assert.Null(GameObject.Find("TutorialPointer"));
 		Assert.StartsWith("LeaveSceneDialog", play.Show("LeaveSceneDialog"));
 	}
 }

@@ -20,6 +20,7 @@ public class StartTests
 		Assert.Contains("Android: ShowBanner(1)", printed);
 		Assert.Contains("Android: ShowVideoReward(6)", printed);
 		Assert.Contains("Can't buy in-app! remove_ads", printed);
+		Assert.Contains("Title \"Shop not available\"", printed);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(printed, "Android: BuyInApp\\(remove_ads\\)"));
 		Assert.Contains("CMS je inicijalizovan", printed);
 		Assert.Contains("\nStartInterstitialIntro", printed);
@@ -119,7 +120,7 @@ public class StartTests
 		string printed = play.Bought("remove_ads#0");
 		Assert.Contains("Android: RemoveAds()", printed);
 		Assert.Contains("Android: HideBanner()", printed);
-		Assert.Equal("", play.Show("NativeAd"));
+		Assert.Null(GameObject.Find("NativeAd"));
 		Assert.DoesNotContain("Native ad", play.Run("frame 16", "send FacePaintSalon OpenGroup 0", "frame 1", "load FinalScreen"));
 
 		ZenvirixAndroidInApps.STATUS_REMOVEADS = false;

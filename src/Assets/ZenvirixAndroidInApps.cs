@@ -185,6 +185,7 @@ public class ZenvirixAndroidInApps : MonoBehaviour
 	
 	void CantBuyPopUp()
 	{
+		GameObject.Find("Canvas").GetComponent<MenuManager>().ShowPopUpMessage("Shop not available", "Purchases are not available, please try again later.");
 	}
 	
 	public void BuyInAppFAKE(string ID){
