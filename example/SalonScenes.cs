@@ -24,12 +24,7 @@ public static partial class Scenes
 		Transform girl = UI("Girl", screen, 0, 150, 500, 800).transform;
 		Image("Body", girl, 0, 0, 500, 800, "Girl/Face");
 		salon.faceMaskHolder = UI("FaceMask", girl, 0, 150, 300, 300, typeof(AdvancedMobilePaint.AdvancedMobilePaint));
-		salon.eyeOpenLeft = Image("EyeOpenLeft", girl, -60, 170, 60, 30, "Girl/EyeOpen").gameObject;
-		salon.eyeOpenRight = Image("EyeOpenRight", girl, 60, 170, 60, 30, "Girl/EyeOpen").gameObject;
-		salon.eyeClosedLeft = Image("EyeClosedLeft", girl, -60, 170, 60, 30, "Girl/EyeClosed").gameObject;
-		salon.eyeClosedRight = Image("EyeClosedRight", girl, 60, 170, 60, 30, "Girl/EyeClosed").gameObject;
-		salon.eyeClosedLeft.SetActive(false);
-		salon.eyeClosedRight.SetActive(false);
+		(salon.eyeOpenLeft, salon.eyeOpenRight, salon.eyeClosedLeft, salon.eyeClosedRight) = Eyes(girl, 170);
 		salon.leftEarring = Image("EarringLeft", girl, -160, 100, 40, 80, "UI/Empty").gameObject;
 		salon.rightEarring = Image("EarringRight", girl, 160, 100, 40, 80, "UI/Empty").gameObject;
 		salon.necklaceHolder = Image("Necklace", girl, 0, -80, 200, 100, "UI/Empty").gameObject;

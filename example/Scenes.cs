@@ -214,6 +214,16 @@ public static partial class Scenes
 		return Engine.Prefab(item);
 	}
 
+	// The girl's open eyes, and her closed ones hidden: left open, right open, left closed, right closed.
+	static (GameObject, GameObject, GameObject, GameObject) Eyes(Transform girl, float y)
+	{
+		GameObject closedLeft = Image("EyeClosedLeft", girl, -60, y, 60, 30, "Girl/EyeClosed").gameObject;
+		GameObject closedRight = Image("EyeClosedRight", girl, 60, y, 60, 30, "Girl/EyeClosed").gameObject;
+		closedLeft.SetActive(false);
+		closedRight.SetActive(false);
+		return (Image("EyeOpenLeft", girl, -60, y, 60, 30, "Girl/EyeOpen").gameObject, Image("EyeOpenRight", girl, 60, y, 60, 30, "Girl/EyeOpen").gameObject, closedLeft, closedRight);
+	}
+
 	// Group buttons of a salon's page; each button's icon is its child 1.
 	static GameObject GroupPage(string name, Transform parent, int buttons)
 	{

@@ -15,12 +15,7 @@ public static partial class Scenes
 		Transform girl = UI("Girl", screen, 0, 0, 500, 900).transform;
 		GameObject body = Image("Body", girl, 0, -100, 400, 600, "Girl/Body", typeof(AdvancedMobilePaint.AdvancedMobilePaint)).gameObject;
 		Image("Head", girl, 0, 300, 260, 260, "Girl/Face");
-		spa.eyeOpenLeft = Image("EyeOpenLeft", girl, -60, 290, 60, 30, "Girl/EyeOpen").gameObject;
-		spa.eyeOpenRight = Image("EyeOpenRight", girl, 60, 290, 60, 30, "Girl/EyeOpen").gameObject;
-		spa.eyeClosedLeft = Image("EyeClosedLeft", girl, -60, 290, 60, 30, "Girl/EyeClosed").gameObject;
-		spa.eyeClosedRight = Image("EyeClosedRight", girl, 60, 290, 60, 30, "Girl/EyeClosed").gameObject;
-		spa.eyeClosedLeft.SetActive(false);
-		spa.eyeClosedRight.SetActive(false);
+		(spa.eyeOpenLeft, spa.eyeOpenRight, spa.eyeClosedLeft, spa.eyeClosedRight) = Eyes(girl, 290);
 		GameObject browZone1 = UI("BrowZone1", girl, -70, 330, 120, 40);
 		GameObject browZone2 = UI("BrowZone2", girl, 70, 330, 120, 40);
 		browZone2.transform.localScale = new Vector3(-1, 1, 1);

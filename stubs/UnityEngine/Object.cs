@@ -47,8 +47,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			List<T> found = new List<T>();
@@ -66,8 +64,6 @@ namespace UnityEngine
 			go.transform.position = position;
 			return copy;
 		}
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
 		// A deep copy of the hierarchy: component fields that point inside the original point into the copy.
 		public static Object Instantiate(Object original)
@@ -137,13 +133,10 @@ namespace UnityEngine
 	{
 		public Transform transform;
 		public string tag = "Untagged";
-		public int layer;
 		internal readonly List<Component> components = new List<Component>();
 		internal bool keptOnLoad;
 		internal bool asset;
 		bool active = true;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0, true)
 		{
@@ -179,8 +172,6 @@ namespace UnityEngine
 			active = value;
 			Engine.ActivityChanged(this, was);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
@@ -252,11 +243,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -295,9 +281,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -306,7 +289,6 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion rotation = Quaternion.identity;
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 
@@ -314,13 +296,9 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) { return children[index]; }
 
-		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
 		internal Transform Root { get { return parentTransform == null ? this : parentTransform.Root; } }
-
-		public Transform root { get { return Root; } }
 
 		// Positions go through the parents' scale; there is no rotation.
 		public Vector3 lossyScale
@@ -399,7 +377,7 @@ namespace UnityEngine
 
 		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 
-		public Vector2 offsetMin
+		Vector2 offsetMin
 		{
 			get { return anchoredPosition - sizeDelta / 2; }
 		}

@@ -14,10 +14,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-		public static Scene GetActiveScene() { return new Scene { name = Engine.sceneName }; }
-
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-
 		internal static void SceneLoaded(string name)
 		{
 			try

@@ -40,7 +40,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
@@ -62,33 +61,29 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static void SetString(string key, string value) { values[key] = value; }
 		public static void Save() { }
 		public static void DeleteAll() { values.Clear(); }
 	}
 
 	public static class Input
 	{
-		static bool held, down, up;
+		static bool held, up;
 
 		public static Vector3 mousePosition;
 		public static bool multiTouchEnabled;
 
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
 		internal static void Press(bool pressed)
 		{
 			held = pressed;
-			down = pressed;
 			up = !pressed;
 		}
 
-		internal static void EndFrame() { down = up = false; }
+		internal static void EndFrame() { up = false; }
 
-		internal static void Reset() { held = down = up = false; mousePosition = Vector3.zero; }
+		internal static void Reset() { held = up = false; mousePosition = Vector3.zero; }
 	}
 
 	public class TextAsset : Object
@@ -268,25 +263,14 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Behaviour
 	{
-		public Sprite sprite;
 		public bool isVisible { get; internal set; }
 	}
 
 	// The sound device stand-in prints what plays.
 	public class AudioSource : Behaviour
 	{
-		public bool isPlaying { get; private set; }
+		public void Play() { Console.WriteLine("Sound: " + name); }
 
-		public void Play()
-		{
-			isPlaying = true;
-			Console.WriteLine("Sound: " + name);
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
-			Console.WriteLine("Sound stopped: " + name);
-		}
+		public void Stop() { Console.WriteLine("Sound stopped: " + name); }
 	}
 }

@@ -2,17 +2,12 @@
 // the example's `show` prints what they hold.
 namespace UnityEngine.UI
 {
-	public class Graphic : Behaviour
-	{
-		public Color color = Color.white;
-	}
-
-	public class Image : Graphic
+	public class Image : Behaviour
 	{
 		public Sprite sprite;
 	}
 
-	public class Text : Graphic
+	public class Text : Behaviour
 	{
 		public string text = "";
 	}
