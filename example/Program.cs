@@ -30,6 +30,8 @@ public static class Commands
 
 	public static void Run(string line)
 	{
+		if (line.Contains(" #"))
+			line = line.Substring(0, line.IndexOf(" #"));
 		line = line.Trim();
 		if (line.Length == 0 || line.StartsWith("#"))
 			return;
