@@ -427,11 +427,11 @@ namespace UnityEngine
 				if (b.started && b.isActiveAndEnabled && !b.destroyed)
 					Call(b, "Update");
 			RunTimers();
-			foreach (MonoBehaviour b in Behaviours())
-				if (b.started && b.isActiveAndEnabled)
+			foreach (MonoBehaviour b in behaviours)
+				if (b.started && b.isActiveAndEnabled && !b.destroyed)
 					Call(b, "LateUpdate");
-			foreach (MonoBehaviour b in Behaviours())
-				if (b.started && b.isActiveAndEnabled)
+			foreach (MonoBehaviour b in behaviours)
+				if (b.started && b.isActiveAndEnabled && !b.destroyed)
 					Call(b, "OnGUI");
 			UpdateVisibility();
 			Input.EndFrame();
