@@ -81,13 +81,14 @@ public static class Commands
 				NativeAd.Fill = rest == "none" ? null : rest;
 				break;
 			case "show":
-				if (rest.Length > 0 && GameObject.Find(rest) == null)
-					Console.WriteLine("No active object " + rest);
-				else if (rest.Length > 0)
-					Show(GameObject.Find(rest), 0);
-				else
+				GameObject shown = rest.Length > 0 ? GameObject.Find(rest) : null;
+				if (rest.Length == 0)
 					foreach (GameObject root in Engine.Roots)
 						Show(root, 0);
+				else if (shown == null)
+					Console.WriteLine("No active object " + rest);
+				else
+					Show(shown, 0);
 				break;
 			default:
 				Console.WriteLine("Unknown command: " + command);
@@ -125,7 +126,7 @@ public static class Commands
 	// The renderer stand-in: the active hierarchy with each image's sprite and each text's text.
 	static void Show(GameObject go, int depth)
 	{
-		if (go == null || !go.activeSelf)
+		if (!go.activeSelf)
 			return;
 		string line = new string(' ', depth * 2) + go.name;
 		foreach (Component c in go.GetComponents<Component>())

@@ -81,12 +81,9 @@ public static partial class Scenes
 		return Resources.Load<Texture2D>(path);
 	}
 
-	static GameObject Camera(params Type[] components)
+	static GameObject Camera()
 	{
-		Type[] types = new Type[components.Length + 1];
-		types[0] = typeof(Camera);
-		components.CopyTo(types, 1);
-		GameObject camera = new GameObject("Main Camera", types);
+		GameObject camera = new GameObject("Main Camera", typeof(Camera));
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 0, -10);
 		return camera;

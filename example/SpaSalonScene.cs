@@ -8,7 +8,7 @@ public static partial class Scenes
 {
 	static void SpaSalon()
 	{
-		SpaSalonController spa = Camera(typeof(SpaSalonController)).GetComponent<SpaSalonController>();
+		SpaSalonController spa = Camera().AddComponent<SpaSalonController>();
 		MenuManager canvas = Canvas();
 		Transform screen = canvas.transform.Find("MenuHolder/AnimationHolder");
 
