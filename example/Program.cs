@@ -20,12 +20,31 @@ public static class Program
 
 public static class Commands
 {
+	// Only the store's answer to a purchase calls these; the store stand-in answers none.
+	static readonly string[] Purchased = { "InAppBought", "OnUnlockItemsBought", "RemoveAds", "RemoveNativeAds" };
+
+	// The time of the frame when the last scene was loaded.
+	static float loadedAt;
+
+	static Commands()
+	{
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loadedAt = Time.time;
+	}
+
 	public static void Start()
 	{
 		Scenes.Register();
+		loadedAt = -1;
 		Application.LoadLevel("StartInterstitialIntro");
+		FirstFrames();
+	}
+
+	// No input reaches a scene before its first frame: a scene loaded by a command or by its frame gets it now.
+	static void FirstFrames()
+	{
 		Engine.Flush();
-		Engine.Step();
+		while (loadedAt == Time.time)
+			Engine.Step();
 	}
 
 	public static void Run(string line)
@@ -47,7 +66,7 @@ public static class Commands
 		{
 			Console.WriteLine("Cannot read: " + line);
 		}
-		Engine.Flush();
+		FirstFrames();
 	}
 
 	static void Run(string command, string rest, string[] args)
@@ -55,10 +74,7 @@ public static class Commands
 		switch (command)
 		{
 			case "load":
-				// No input reaches a scene before its first frame.
 				Application.LoadLevel(rest);
-				Engine.Flush();
-				Engine.Step();
 				break;
 			case "send":
 				string[] parts = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -100,7 +116,7 @@ public static class Commands
 	static void Send(string target, string method, string argument)
 	{
 		GameObject go = GameObject.Find(target);
-		if (method == "InAppBought")
+		if (Array.IndexOf(Purchased, method) >= 0 || method == "PriceForAllInApps" && argument != null && argument.Contains("true"))
 		{
 			Console.WriteLine("The store stand-in answers no purchase.");
 			return;

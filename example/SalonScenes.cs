@@ -131,6 +131,7 @@ public static partial class Scenes
 		girl.emptySprite = Sprite("UI/Empty");
 		girl.backHair = Image("BackHair", t, 0, 330, 300, 400, null);
 		Image("Body", t, 0, 0, 400, 1000, "Girl/Body");
+		girl.faceMask = UI("FaceMask", t, 0, 360, 150, 150, typeof(AdvancedMobilePaint.AdvancedMobilePaint)).GetComponent<AdvancedMobilePaint.AdvancedMobilePaint>();
 		girl.sockLeft = Image("SockLeft", t, -60, -380, 80, 160, null);
 		girl.sockRight = Image("SockRight", t, 60, -380, 80, 160, null);
 		girl.shoeLeft = Image("ShoeLeft", t, -60, -460, 90, 60, null);

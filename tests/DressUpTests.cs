@@ -122,9 +122,10 @@ public class DressUpTests
 		play.Run("send DressUpSalonController OpenNextGroupContainer");
 		play.Run(Choose(7, 0).Split('|'));
 
-		Assert.Contains("Android: ShowInterstitial(2)", play.Run("send DressUpSalonController OpenNextGroupContainer", "frame", "frame"));
+		Assert.Contains("Android: ShowInterstitial(2)", play.Run("send DressUpSalonController OpenNextGroupContainer"));
 		Assert.Equal("FinalScreen", Application.loadedLevelName);
 		string girl = play.Show("PrincessFinalDressUp");
+		Assert.Contains("FaceMask painted: 0", girl);
 		Assert.Contains("Skirt [TutuSkirt]", girl);
 		Assert.Contains("Necklace [Pearls]\n  Bracelet [GoldBracelet]", girl);
 		Assert.Contains("EarringLeft [Pearl]\n  EarringRight [Pearl]", girl);

@@ -147,9 +147,12 @@ public class FacePaintSalonTests
 		play.Run(Brush.Split('|'));
 		play.Run("send FacePaintSalon OpenNextGroupContainer", "send FacePaintSalon OpenNextGroupContainer");
 		byte[] face = Face().pixels;
+		int painted = Face().paintedPixels;
 
-		Assert.Contains("Android: ShowInterstitial(2)", play.Run("send FacePaintSalon OpenNextGroupContainer", "frame"));
+		Assert.Contains("Android: ShowInterstitial(2)", play.Run("send FacePaintSalon OpenNextGroupContainer"));
 		Assert.Equal("DressUp", Application.loadedLevelName);
 		Assert.Equal(face, GlobalVariables.Instance.faceMask);
+		Assert.Contains("FaceMask painted: " + painted, play.Show("PrincessFinalDressUp"));
+		Assert.DoesNotContain("Exception", play.Run("send DressUpSalonController OpenGroup 0"));
 	}
 }

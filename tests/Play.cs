@@ -46,12 +46,12 @@ public class Play
 		return printed.Substring(printed.IndexOf('\n') + 1);
 	}
 
-	// The store's answer to a purchase: a test's own call, never the example's.
-	public string Bought(string message)
+	// The store's answer to a purchase, or its owned in-apps with their prices: a test's own call, never the example's.
+	public string Bought(string message, string method = "InAppBought")
 	{
 		return Capture(() =>
 		{
-			GameObject.Find("ZenvirixAndroidInApps").SendMessage("InAppBought", message);
+			GameObject.Find("ZenvirixAndroidInApps").SendMessage(method, message);
 			Engine.Flush();
 		});
 	}

@@ -58,8 +58,9 @@ public class SharedPartsTests
 	[Fact]
 	public void TheShopShowsPricesAndOwnedInApps()
 	{
-		Play play = new Play("send ZenvirixAndroidInApps PriceForAllInApps remove_ads#$0.99#true!unlock_items#$1.99#false!special_offer#$2.99#false",
-			"load DressUp", "send DressUpSalonController OpenGroup 1", "send DressUpSalonController OnItemClick 2");
+		Play play = new Play();
+		play.Bought("remove_ads#$0.99#true!unlock_items#$1.99#false!special_offer#$2.99#false", "PriceForAllInApps");
+		play.Run("load DressUp", "send DressUpSalonController OpenGroup 1", "send DressUpSalonController OnItemClick 2");
 
 		string shop = play.Show("PopUpShop");
 		Assert.Contains("Price \"$0.99\"\n    Bought [Bought]\n  UnlockAll", shop);

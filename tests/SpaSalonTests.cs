@@ -86,6 +86,12 @@ public class SpaSalonTests
 		Play play = new Play("load SpaSalon", "send ToolsContainers SwapNextHolder", "frame 1", "mouse down 1.45 -5.2", "mouse move 1.2 -1.5", "mouse up 1.2 -1.5", "frame 1");
 		Assert.Contains("Bandage <BandageRemovalHint> [hidden]\n    BandageFolded [BandageFolded]", play.Show("BandageTool"));
 
+		// She blinks on: her eyes are seen shut and open again.
+		int shut = 0;
+		for (int frame = 0; frame < 300; frame++)
+			shut += play.Run("frame") != null && GameObject.Find("EyeClosedLeft") != null ? 1 : 0;
+		Assert.InRange(shut, 1, 299);
+
 		string printed = play.Run("mouse down 1.2 -1.5", "mouse up 1.2 -1.5");
 		Assert.Contains("Sound: ouch!", printed);
 		Assert.Contains("Bandage <Idle> [Bandage]", play.Show("BandageTool"));
@@ -122,8 +128,6 @@ public class SpaSalonTests
 	{
 		Play play = new Play("load SpaSalon", "send ToolsContainers SwapNextHolder", "frame 1");
 		Assert.Contains("Android: ShowInterstitial(2)", play.Run("send ToolsContainers SwapNextHolder"));
-		Assert.Equal("PreloadScene", Application.loadedLevelName);
-		play.Run("frame");
 		Assert.Equal("FacePaintSalon", Application.loadedLevelName);
 
 		play = new Play("load SpaSalon", "send ToolsContainers SwapNextHolder", "frame 1");

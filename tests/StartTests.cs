@@ -108,20 +108,36 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheExampleGivesNothingThatOnlyAPurchaseGives()
+	{
+		Play play = new Play("fill Cute Pets#Install", "load FacePaintSalon", "send FacePaintSalon OpenGroup 9", "frame 0.2");
+		foreach (string send in new[] { "ZenvirixAndroidInApps InAppBought remove_ads#0", "FacePaintSalon OnUnlockItemsBought", "ZenvirixCMS RemoveAds",
+			"Canvas RemoveNativeAds", "ZenvirixAndroidInApps PriceForAllInApps remove_ads#$0.99#true!unlock_items#$1.99#true!special_offer#$2.99#true" })
+			Assert.Contains("The store stand-in answers no purchase.", play.Run("send " + send));
+
+		Assert.False(ZenvirixAndroidInApps.STATUS_REMOVEADS || ZenvirixAndroidInApps.STATUS_UNLOCKALL || ZenvirixAndroidInApps.STATUS_SPECIAL);
+		Assert.True(Play.Locked(2));
+		Assert.Contains("AdContent", play.Show("ListNativeAd"));
+		play.Run("send ZenvirixAndroidInApps PriceForAllInApps remove_ads#$0.99#false!unlock_items#$1.99#false!special_offer#$2.99#false");
+		Assert.Equal("$0.99", ZenvirixAndroidInApps.PRICE_REMOVEADS);
+	}
+
+	[Fact]
 	public void BoughtInAppsAreSavedAndTakeTheAdsAway()
 	{
-		Play play = new Play("send ZenvirixAndroidInApps PriceForAllInApps remove_ads#$0.99#false!unlock_items#$1.99#true!special_offer#$2.99#false",
-			"fill Cute Pets#Install", "load FacePaintSalon");
+		Play play = new Play();
+		play.Bought("remove_ads#$0.99#false!unlock_items#$1.99#true!special_offer#$2.99#false", "PriceForAllInApps");
+		play.Run("fill Cute Pets#Install", "load FacePaintSalon", "send FacePaintSalon OpenGroup 0", "frame 0.2");
 		Assert.Equal("$0.99", ZenvirixAndroidInApps.PRICE_REMOVEADS);
 		Assert.True(ZenvirixAndroidInApps.STATUS_UNLOCKALL);
-		Assert.Contains("answers no purchase", play.Run("send ZenvirixAndroidInApps InAppBought remove_ads#0"));
-		Assert.False(ZenvirixAndroidInApps.STATUS_REMOVEADS);
+		Assert.Contains("AdContent", play.Show("ListNativeAd"));
 
 		string printed = play.Bought("remove_ads#0");
 		Assert.Contains("Android: RemoveAds()", printed);
 		Assert.Contains("Android: HideBanner()", printed);
 		Assert.Null(GameObject.Find("NativeAd"));
-		Assert.DoesNotContain("Native ad", play.Run("frame 16", "send FacePaintSalon OpenGroup 0", "frame 1", "load FinalScreen"));
+		Assert.Null(GameObject.Find("ListNativeAd"));
+		Assert.DoesNotContain("Native ad", play.Run("frame 16", "send FacePaintSalon CloseItemHolder", "send FacePaintSalon OpenGroup 1", "frame 1", "load FinalScreen"));
 
 		ZenvirixAndroidInApps.STATUS_REMOVEADS = false;
 		play.Run("load StartInterstitialIntro");

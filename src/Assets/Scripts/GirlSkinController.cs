@@ -24,6 +24,11 @@ public class GirlSkinController : MonoBehaviour
 	public Image earringLeft;
 	public Image earringRight;
 
+	//
+	// The face paint surface; shows the face mask saved by the face paint salon.
+	//
+	public AdvancedMobilePaint.AdvancedMobilePaint faceMask;
+
 	void Start()
 	{
 		SetGirlClothes();
@@ -49,6 +54,7 @@ public class GirlSkinController : MonoBehaviour
 		SetPart(necklace, GlobalVariables.Instance.necklace, 0);
 		SetPart(earringLeft, GlobalVariables.Instance.earrring, 0);
 		SetPart(earringRight, GlobalVariables.Instance.earrring, 0);
+		faceMask.pixels = GlobalVariables.Instance.faceMask;
 	}
 
 	//

@@ -64,5 +64,11 @@ public class MenuManager : MonoBehaviour
 	{
 		for(int i = 0; i < nativeAds.Length; i++)
 			nativeAds[i].RemoveAdCompletly();
+
+		//
+		// The open item list's ad goes too; once ads are removed its layout shows none.
+		//
+		foreach(ItemSelectScrollCustomLayout list in FindObjectsOfType<ItemSelectScrollCustomLayout>())
+			list.UndoLayout();
 	}
 }

@@ -13,7 +13,7 @@ public class SpaSalonController : MonoBehaviour
 	public GameObject activeTool;
 
 	//
-	// Tools in use stop the girl's blinking.
+	// Tools that close the girl's eyes stop her blinking while they are in use.
 	//
 	public bool canBlink = true;
 	public int blinkCounter;
@@ -56,7 +56,7 @@ public class SpaSalonController : MonoBehaviour
 
 	public void OnToolSelection(int toolIndex)
 	{
-		canBlink = false;
+
 	}
 
 	public void OnToolDeselection(int toolIndex)
