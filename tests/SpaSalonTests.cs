@@ -89,7 +89,11 @@ public class SpaSalonTests
 		// She blinks on: her eyes are seen shut and open again.
 		int shut = 0;
 		for (int frame = 0; frame < 300; frame++)
-			shut += play.Run("frame") != null && GameObject.Find("EyeClosedLeft") != null ? 1 : 0;
+		{
+			play.Run("frame");
+			if (GameObject.Find("EyeClosedLeft") != null)
+				shut++;
+		}
 		Assert.InRange(shut, 1, 299);
 
 		string printed = play.Run("mouse down 1.2 -1.5", "mouse up 1.2 -1.5");
