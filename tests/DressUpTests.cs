@@ -41,7 +41,10 @@ public class DressUpTests
 		Assert.False(Play.Items().GetChild(9).GetComponent<Image>().enabled);
 		Assert.Same(Play.Items().GetChild(9).gameObject, Play.Get<ItemSelectScrollCustomLayout>("Content").secondRowObject);
 
+		play.Run("frame");
+		float top = Play.Items().localPosition.y;
 		play.Run("send DressUpSalonController CloseItemHolder", "send DressUpSalonController OpenGroup 0");
+		Assert.Equal(top - Play.Items().childCount * 105, Play.Items().localPosition.y);
 		Assert.Equal(0, Play.Items().GetChild(0).GetComponent<ItemController>().index);
 		Assert.Equal("CurlyBack", Play.Items().GetChild(2).GetComponent<ItemController>().secondaryContentIcon.sprite.name);
 	}

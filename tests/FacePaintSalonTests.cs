@@ -44,6 +44,10 @@ public class FacePaintSalonTests
 		GameObject first = Play.Items().GetChild(1).gameObject;
 		play.Run("send FacePaintSalon CloseItemHolder", "send FacePaintSalon OpenGroup 0");
 		Assert.Same(first, Play.Items().GetChild(1).gameObject);
+		play.Run("frame");
+		float top = Play.Items().localPosition.y;
+		play.Run("send FacePaintSalon CloseItemHolder", "send FacePaintSalon OpenGroup 9");
+		Assert.Equal(top - Play.Items().childCount * 105, Play.Items().localPosition.y);
 
 		play = new Play("load FacePaintSalon");
 		ZenvirixAndroidInApps.STATUS_REMOVEADS = true;

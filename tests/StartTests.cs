@@ -1,3 +1,5 @@
+using System.Reflection;
+using AudienceNetwork;
 using UnityEngine;
 using Xunit;
 
@@ -148,6 +150,7 @@ public class StartTests
 	public void NativeAdsShowTheFillReloadAndFallBack()
 	{
 		Play play = new Play("fill Cute Pets#Install", "load FacePaintSalon");
+		int undisposed = NativeAd.Undisposed;
 		Assert.Contains("AdContent", play.Show("NativeAd"));
 		Assert.Contains("Title \"Cute Pets\"", play.Show("NativeAd"));
 		Assert.Contains("CallToAction \"Install\"", play.Show("NativeAd"));
@@ -156,6 +159,9 @@ public class StartTests
 		Assert.Contains("Title \"Cute Pets\"", play.Show("NativeAd"));
 		play.Run("frame 1");
 		Assert.Contains("Title \"Magic Pony\"", play.Show("NativeAd"));
+		Assert.Equal(undisposed, NativeAd.Undisposed);
+		FieldInfo nativeAd = typeof(FacebookNativeAd).GetField("nativeAd", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Equal("SALON_NATIVE_AD", ((NativeAd)nativeAd.GetValue(Play.Get<FacebookNativeAd>("NativeAd"))).name);
 
 		play.Run("fill none", "frame 15");
 		string ad = play.Show("NativeAd");

@@ -29,7 +29,10 @@ namespace AudienceNetwork
 		public FBNativeAdDelegate NativeAdWillLogImpression;
 		public FBNativeAdDelegate NativeAdDidClick;
 
-		public NativeAd(string placementId) { name = placementId; }
+		// Native ads made and not disposed yet: each holds the SDK's native resources until Dispose.
+		public static int Undisposed;
+
+		public NativeAd(string placementId) { name = placementId; Undisposed++; }
 
 		public void RegisterGameObjectForImpression(GameObject gameObject, Button[] clickableButtons)
 		{
@@ -71,7 +74,7 @@ namespace AudienceNetwork
 			yield break;
 		}
 
-		public void Dispose() { }
+		public void Dispose() { Undisposed--; }
 	}
 
 	// The ad's "AdChoices" mark: shows the ad's AdChoices image.

@@ -330,6 +330,12 @@ namespace UnityEngine
 			Engine.ActivityChanged(gameObject, was);
 		}
 
+		public void DetachChildren()
+		{
+			foreach (Transform child in this)
+				child.SetParent(null);
+		}
+
 		internal void SetParentRaw(Transform newParent)
 		{
 			if (parentTransform != null)

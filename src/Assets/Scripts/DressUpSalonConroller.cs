@@ -705,12 +705,12 @@ public class DressUpSalonConroller : MonoBehaviour
                         {                           
                             for (int k = 0; k < categories.Count; k++)
                             {
-                                if (categories[k].name == categoriesMappings[j].categoryName)
+                                if (categories[k].name == categoriesMappings[i].categoryName)
                                 {
                                    
                                     Sprite spite = LoadSpriteAt(k, 0);
                                     group1.transform.GetChild(j).GetChild(1).gameObject.GetComponent<Image>().sprite = spite;
-                                    if (categoriesMappings[j].categoryName == "Hair")
+                                    if (categoriesMappings[i].categoryName == "Hair")
                                     {
                                         group1.transform.GetChild(j).GetChild(1).gameObject.GetComponent<Image>().sprite = LoadSpiltSpriteAt(k, j)[1];
                                         group1.transform.GetChild(j).GetChild(2).gameObject.GetComponent<Image>().sprite = spite;
@@ -734,7 +734,7 @@ public class DressUpSalonConroller : MonoBehaviour
                         {
                             for (int k = 0; k < categories.Count; k++)
                             {
-                                if (categories[k].name == categoriesMappings[j].categoryName)
+                                if (categories[k].name == categoriesMappings[i].categoryName)
                                 {
                                     Sprite spite = LoadSpriteAt(k, 0);
                                     group2.transform.GetChild(j - 4).GetChild(1).gameObject.GetComponent<Image>().sprite = spite;
@@ -782,6 +782,7 @@ public class DressUpSalonConroller : MonoBehaviour
         {
             Destroy(itemsListHolder.transform.GetChild(0).GetChild(0).GetChild(i).gameObject);
         }
+        itemsListHolder.transform.GetChild(0).GetChild(0).DetachChildren();
 
         //search index mapping
         string itemTypeName = string.Empty;

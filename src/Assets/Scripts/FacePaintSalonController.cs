@@ -195,6 +195,7 @@ public class FacePaintSalonController : MonoBehaviour {
 		if(textures.Length == 0)
 		{
 			Debug.Log("NULL: Items/" + categories[categoryIndex].name + "/" + categories[categoryIndex].items[itemIndex].textureName);
+			return sprite;
 		}
 		sprite = textures[categories[categoryIndex].items[itemIndex].localIndex];
 
@@ -468,6 +469,7 @@ public class FacePaintSalonController : MonoBehaviour {
 		{
 			Destroy(itemsListHolder.transform.GetChild(0).GetChild(0).GetChild(i).gameObject);
 		}
+		itemsListHolder.transform.GetChild(0).GetChild(0).DetachChildren();
 
 		string categoryName = string.Empty;
 
@@ -713,7 +715,7 @@ public class FacePaintSalonController : MonoBehaviour {
 							//Load from list
 							for(int k = 0; k < categories.Count; k++)
 							{
-								if(categories[k].name == categoriesMappings[i].categoryName)
+								if(categories[k].name == categoriesMappings[j].categoryName)
 								{
 									Sprite sprite = LoadSpriteAt(k, 0);
 
@@ -738,7 +740,7 @@ public class FacePaintSalonController : MonoBehaviour {
 							//Load from list
 							for(int k = 0; k < categories.Count; k++)
 							{
-								if(categories[k].name == categoriesMappings[i].categoryName)
+								if(categories[k].name == categoriesMappings[j].categoryName)
 								{
 									Sprite sprite = LoadSpriteAt(k, 0);
 									group2.transform.GetChild(i%4).GetChild(1).gameObject.GetComponent<Image>().sprite = sprite;
@@ -762,7 +764,7 @@ public class FacePaintSalonController : MonoBehaviour {
 							//Load from list
 							for(int k = 0; k < categories.Count; k++)
 							{
-								if(categories[k].name == categoriesMappings[i].categoryName)
+								if(categories[k].name == categoriesMappings[j].categoryName)
 								{
 									Sprite sprite = LoadSpriteAt(k, 0);
 									group3.transform.GetChild(i%4).GetChild(1).gameObject.GetComponent<Image>().sprite = sprite;

@@ -90,7 +90,10 @@ public class FacebookNativeAd : MonoBehaviour
         if (ZenvirixAndroidInApps.STATUS_REMOVEADS || ZenvirixAndroidInApps.STATUS_SPECIAL)
             return;
         
-		NativeAd nativeAd = new NativeAd("YOUR_PLACEMENT_ID");
+		if (this.nativeAd)
+			this.nativeAd.Dispose();
+
+		NativeAd nativeAd = new NativeAd(placementID);
 		this.nativeAd = nativeAd;
 		
 		nativeAd.RegisterGameObjectForImpression(gameObject, new Button [] {

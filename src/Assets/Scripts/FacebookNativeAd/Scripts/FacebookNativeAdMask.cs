@@ -151,6 +151,9 @@ public class FacebookNativeAdMask : MonoBehaviour
 		callToAction.text = string.Empty;
 		adChoices.ResetNativeAd();
 
+		if (this.nativeAd)
+			this.nativeAd.Dispose();
+
 		NativeAd nativeAd = new NativeAd(placementID);
 		this.nativeAd = nativeAd;
 

@@ -58,6 +58,9 @@ public class FacebookNativeAdScroll : MonoBehaviour
 		callToAction.text = string.Empty;
 		adChoices.ResetNativeAd();
 
+		if (this.nativeAd)
+			this.nativeAd.Dispose();
+
 		NativeAd nativeAd = new NativeAd(placementID);
 		this.nativeAd = nativeAd;
 
