@@ -41,7 +41,6 @@ public class ToolsContaintersController : MonoBehaviour {
 						containers[curentContainer].transform.GetChild(i).gameObject.GetComponent<RectTransform>().anchoredPosition3D = containers[curentContainer].transform.GetChild(i).gameObject.GetComponent<ToolController>().initialPosition;
 						containers[curentContainer].transform.GetChild(i).gameObject.GetComponent<ToolController>().displaced = false;
 					}
-					containers[curentContainer].transform.GetChild(i).gameObject.GetComponent<ToolController>().OnSwap();
 				}
 			}
 			
@@ -171,7 +170,6 @@ public class ToolsContaintersController : MonoBehaviour {
 							containers[curentContainer].transform.GetChild(i).gameObject.GetComponent<RectTransform>().anchoredPosition3D = containers[curentContainer].transform.GetChild(i).gameObject.GetComponent<ToolController>().initialPosition;
 							containers[curentContainer].transform.GetChild(i).gameObject.GetComponent<ToolController>().displaced = false;
 						}
-						containers[curentContainer].transform.GetChild(i).gameObject.GetComponent<ToolController>().OnSwap();
 					}
 				}
 				
