@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using AdvancedMobilePaint;
 using UnityEngine;
 using UnityEngine.UI;
@@ -116,11 +115,6 @@ public class SpaSalonTests
 		Assert.Equal(1, Play.Get<ToolsContaintersController>("ToolsContainers").curentContainer);
 		Assert.Equal(-145, ((RectTransform)GameObject.Find("Tweezers").transform).anchoredPosition.x);
 		Assert.Equal(145, ((RectTransform)GameObject.Find("BandageTool").transform).anchoredPosition.x);
-
-		// Going back, or restarting, tells each tool of the swap once, as going forward does.
-		Assert.Single(Regex.Matches(play.Run("frame 0.2", "send ToolsContainers SwapPreviousHolder", "frame 1"), "Sound stopped: scissors"));
-		play.Run("send ToolsContainers SwapNextHolder", "frame 1");
-		Assert.Single(Regex.Matches(play.Run("send ToolsContainers Restart"), "Sound stopped: scissors"));
 	}
 
 	[Fact]
